@@ -9,8 +9,8 @@ namespace lorrevia.com.AWS.Common
         #region ContentのETag
         private String m_Content_ETag;
         /// <summary>
-        /// Computed from the body on first read and cached; the digest is Base64 encoded and then
-        /// lowercased.
+        /// Computed from the body on first read and cached; the MD5 digest in lower-case hex, as S3
+        /// sends a plain object's ETag.
         /// </summary>
         public string Content_ETag
         {
@@ -18,7 +18,7 @@ namespace lorrevia.com.AWS.Common
             {
                 if (m_Content_ETag == null)
                 {
-                    m_Content_ETag = ConvertMethod.Byte2Base64(ConvertMethod.GetMD5(Content)).ToLower();
+                    m_Content_ETag = Convert.ToHexString(ConvertMethod.GetMD5(Content)).ToLower();
                 }
 
                 return m_Content_ETag;

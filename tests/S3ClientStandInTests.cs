@@ -41,6 +41,18 @@ namespace lorrevia.com.AWS.Common.Tests
         }
 
         [Fact]
+        public void CheckETag_PassesWholeAndThrowsForRange()
+        {
+            m_S3Client.Put(c_BucketName, m_Folder + "/a.txt", m_Bytes);
+
+            m_S3Client.Get(c_BucketName, m_Folder + "/a.txt").CheckETag();
+
+            S3ResultInfo rangeResult = m_S3Client.Get(c_BucketName, m_Folder + "/a.txt", null, S3Client.GetRangeHeaders(1, 3));
+            Assert.Equal("ell", rangeResult.StringContent);
+            Assert.Throws<S3HashException>(() => rangeResult.CheckETag());
+        }
+
+        [Fact]
         public void Head_ReturnsMetadataWithoutBody()
         {
             m_S3Client.Put(c_BucketName, m_Folder + "/a.txt", m_Bytes);
