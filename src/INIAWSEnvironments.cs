@@ -79,15 +79,15 @@ namespace lorrevia.com.AWS.Common
             foreach (String fileLine in File.ReadAllLines(inFilePath))
             {
                 String line = fileLine.Trim();
+                int index = line.IndexOf('=');
 
                 if (line.StartsWith("[") && line.EndsWith("]"))
                 {
                     section = new Dictionary<String, String>(StringComparer.OrdinalIgnoreCase);
                     m_Sections[line.Substring(1, line.Length - 2).Trim()] = section;
                 }
-                else if (section != null && !line.StartsWith(";") && line.Contains('='))
+                else if (section != null && !line.StartsWith(";") && index > 0)
                 {
-                    int index = line.IndexOf('=');
                     section[line.Substring(0, index).Trim()] = line.Substring(index + 1).Trim();
                 }
             }

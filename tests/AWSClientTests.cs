@@ -9,7 +9,8 @@ namespace lorrevia.com.AWS.Common.Tests
     {
         /// <summary>
         /// AWS's published Signature Version 4 examples for S3: GET Object with a Range header,
-        /// and GET Bucket with arguments, which must be sorted.
+        /// and GET Bucket with arguments, which must be sorted; and a key with a space and
+        /// non-ASCII characters, each segment encoded once (signed alike by botocore).
         /// </summary>
         [Fact]
         public void SetSignature_MatchesAWSExamples()
@@ -27,6 +28,9 @@ namespace lorrevia.com.AWS.Common.Tests
                 Dictionary<String, String> arguments = new Dictionary<String, String>() { { "prefix", "J" }, { "max-keys", "2" } };
                 Assert.EndsWith("Signature=34b48302e7b5fa45bde8084f4b7868a86f0a534bc59db6670ed5711ef69dc6f7",
                     s3Client.GetAuthorization("/", arguments, new Dictionary<String, String>() { { "x-amz-date", "20130524T000000Z" } }));
+
+                Assert.EndsWith("Signature=5515caf7820c12fb9933c6a2e0ed5136588fd78ecd447af71c79fae41d2554b9",
+                    s3Client.GetAuthorization("/フォルダ/file 1.txt", new Dictionary<String, String>(), new Dictionary<String, String>() { { "x-amz-date", "20130524T000000Z" } }));
             }
         }
 
