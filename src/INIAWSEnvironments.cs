@@ -11,7 +11,7 @@ namespace lorrevia.com.AWS.Common
     /// </summary>
     public class INIAWSEnvironments
     {
-        public const String c_FileName = "AWSEnvironments.ini";
+        private const String c_FileName = "AWSEnvironments.ini";
 
         private const String c_Section_AWS = "AWS";
 
